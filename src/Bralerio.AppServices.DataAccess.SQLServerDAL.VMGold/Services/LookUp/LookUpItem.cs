@@ -11,7 +11,6 @@ using Bralerio.Shared.VMGold.MF;
 using Bralerio.Shared;
 using Bralerio.Shared.DataAccess;
 using Bralerio.Shared.VMGold;
-using Bralerio.Shared.VMGold.Common;
 using Bralerio.AppServices.Exception;
 using Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF;
 

@@ -435,12 +435,12 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                     if (!showLic)
                     {
                         storedProcedureName = "spLookUpREAgency";
+                        dBCommandType = DBCommandType.StoredProcedure;
                     }
                     else
                     {
                         queryString.Append("spLookUpREAgencyWithVMPro " + userId.ToString());
                     }
-                    dBCommandType = DBCommandType.StoredProcedure;
                     break;
                 case MILookUpType.RELookUpUlip:
                     storedProcedureName = "spLookUpREUlip";

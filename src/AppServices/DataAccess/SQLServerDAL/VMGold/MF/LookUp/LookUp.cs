@@ -4,7 +4,6 @@ using Bralerio.AppServices.DataAccess.IDAL.VMGold.MF;
 using Bralerio.Shared;
 using Bralerio.Shared.DataAccess;
 using Bralerio.Shared.VMGold.MF;
-using Bralerio.Shared.VMGold.MF.Common;
 #endregion
 
 namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF

@@ -1,0 +1,10 @@
+namespace Bralerio.Shared
+{
+    public enum DBCommandType
+    {
+        Text,
+        StoredProcedure,
+        Query = Text,
+        StoreProc = StoredProcedure
+    }
+}
