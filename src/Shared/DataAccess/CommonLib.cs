@@ -5,11 +5,8 @@ namespace Bralerio.Shared.DataAccess
 {
     public class CommonLib
     {
-        private DataLib dataLibrary = null;
-
         public CommonLib(DataLib dataLib)
         {
-            dataLibrary = dataLib;
         }
 
         public string CreateTempTable(IDbConnection connection, string tableName, DataView view, string columnName)
