@@ -28,18 +28,28 @@ namespace Bralerio.Shared.DataAccess
             return connection;
         }
 
-        public DataTable GetDataTable(string sql)
+        public DataTable GetDataTable(string sql, DBParameters parameters = null)
         {
-            return ExecuteDataset(CommandType.Text, sql).Tables[0];
+            return ExecuteDataset(CommandType.Text, sql, parameters).Tables[0];
         }
 
-        public DataSet ExecuteDataset(CommandType commandType, string sql)
+        public DataSet ExecuteDataset(CommandType commandType, string sql, DBParameters parameters = null)
         {
             DataSet dataSet = new DataSet();
             using (IDbCommand command = GetConnection().CreateCommand())
             {
                 command.CommandType = commandType;
                 command.CommandText = sql;
+                if (parameters != null)
+                {
+                    foreach (DBParameter parameter in parameters)
+                    {
+                        IDbDataParameter dbParameter = command.CreateParameter();
+                        dbParameter.ParameterName = "@" + parameter.Name;
+                        dbParameter.Value = parameter.Value;
+                        command.Parameters.Add(dbParameter);
+                    }
+                }
                 using (IDataReader reader = command.ExecuteReader())
                 {
                     do

@@ -50,6 +50,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
 			DataTable dataTable = null;
 			string storedProcedureName = "";			
 			StringBuilder queryString = new StringBuilder();			
+			DBParameters queryParameters = new DBParameters();
 			DBCommandType dBCommandType = new DBCommandType();
 			switch (lookUpType)
 			{
@@ -151,7 +152,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
 						queryString.Append(" INNER Join "+DBSettings.SysDBName+"."+DBSettings.DBObjectOwner+".UXProdMast AS A ");
 						queryString.Append(" On P.ProdID = A.prodID) ");
 						queryString.Append(" INNER JOIN " + DBSettings.SysDBName+"."+DBSettings.DBObjectOwner+".UXInsuMast AS B ON A.InsuID=B.InsuID");
-						queryString.Append(" WHERE A.InsuID IN ("+insuId+")");
+						queryString.Append(" WHERE A.InsuID IN ("+ParameterList(queryParameters, "InsuID", insuId)+")");
 						queryString.Append(" ORDER BY A.ProdName ASC , A.ProdShorName ASC  ");
 					}
 					break;
@@ -178,7 +179,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                                 queryString.Append(" (SELECT P.ProdId,COUNT(M.ProdGrouId) AS cntProduct");
                                 queryString.Append(" FROM " + DBSettings.SysDBName + "." + DBSettings.DBObjectOwner + ".UXProdMast P ");
                                 queryString.Append(" INNER JOIN " + DBSettings.SysDBName + "." + DBSettings.DBObjectOwner + ".UXProdGrouNameMapp M ON P.ProdId= M.ProdId");
-                                queryString.Append(" WHERE M.ProdGrouId IN (" + Convert.ToString(parameters.Item(1).Value).Trim() + ") Group By P.ProdId) AS sub");
+                                queryString.Append(" WHERE M.ProdGrouId IN (" + ParameterList(queryParameters, "ProdGrouId", Convert.ToString(parameters.Item(1).Value).Trim()) + ") Group By P.ProdId) AS sub");
                                 queryString.Append(" WHERE sub.cntProduct=" + tblCount + ") AS C ON A.ProdId=C.ProdId");
                             }
                             else
@@ -189,7 +190,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                             }
                             if (Convert.ToString(parameters.Item(0).Value).Trim() != "")
                             {
-                                queryString.Append(" WHERE B.InsuID IN (" + insuId + ")");
+                                queryString.Append(" WHERE B.InsuID IN (" + ParameterList(queryParameters, "InsuID", insuId) + ")");
                             }
                             queryString.Append(" ORDER BY A.ProdName ASC ,A.ProdShorName ASC ");
                         }
@@ -198,7 +199,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                             queryString.Append("SELECT 0 as [Select], A.ProdID as [LookUpID],A.ProdName AS LookupDescription ,A.ProdShorName, B.InsuName, A.ProdTypeCode ,UnitLink");
                             queryString.Append(" FROM " + DBSettings.SysDBName + "." + DBSettings.DBObjectOwner + ".UXProdMast AS A ");
                             queryString.Append(" INNER JOIN " + DBSettings.SysDBName + "." + DBSettings.DBObjectOwner + ".UXInsuMast AS B ON A.InsuID=B.InsuID");
-                            queryString.Append(" WHERE A.InsuID IN (" + insuId + ")");
+                            queryString.Append(" WHERE A.InsuID IN (" + ParameterList(queryParameters, "InsuID", insuId) + ")");
                             queryString.Append(" ORDER BY A.ProdName ASC ,A.ProdShorName ASC ");
                         }
 					}
@@ -417,7 +418,8 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
 				//lookup fund status
 				case MILookUpType.LookUpFundStatus:
 					queryString.Append("SELECT * FROM " + DBSettings.AppDBName(dataLibrary.DBInUse)+"."+DBSettings.DBObjectOwner 
-						+ ".vwULIPFundStatusGet WHERE PoliKey = " + parameters.Item("PoliKey").Value);
+						+ ".vwULIPFundStatusGet WHERE PoliKey = @PoliKey");
+					queryParameters.Add("PoliKey", parameters.Item("PoliKey").Value);
 					break;
                 //Rating & Agency Drop Down
                 case MILookUpType.LookUpRating:
@@ -463,7 +465,8 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                         queryString.Append(" SELECT R.ReceivableID ,D.PremDepoKey , R.DueDate , R.Premium , R.PoliYear ,R.CommReceivable , R.IsReco ,R.Remarks , D.DateOfPaym");
                         queryString.Append(" FROM " + DBSettings.AppDBName(dataLibrary.DBInUse) + "." + DBSettings.DBObjectOwner + ".UXCommReceivable R ");
                         queryString.Append(" INNER JOIN " + DBSettings.AppDBName(dataLibrary.DBInUse) + "." + DBSettings.DBObjectOwner + ".UXPremDepo D ON R.PremDepoKey= D.PremDepoKey ");
-                        queryString.Append(" Where D.PoliKey =" + parameters.Item("PoliKey").Value.ToString() + " and R.DueDate = '" + Convert.ToDateTime(parameters.Item("DueDate").Value).ToString("dd/MMM/yyyy") + "'");
+                        queryString.Append(" Where D.PoliKey = @PoliKey and R.DueDate = '" + Convert.ToDateTime(parameters.Item("DueDate").Value).ToString("dd/MMM/yyyy") + "'");
+                        queryParameters.Add("PoliKey", parameters.Item("PoliKey").Value.ToString());
                     }
                     break;
                 case MILookUpType.LookupUnReconcReceivableByPolicy:
@@ -478,7 +481,8 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                         queryString.Append(" SELECT R.ReceivableID ,D.PremDepoKey , R.DueDate , R.Premium , R.PoliYear ,R.CommReceivable , R.IsReco ,R.Remarks , D.DateOfPaym");
                         queryString.Append(" FROM " + DBSettings.AppDBName(dataLibrary.DBInUse) + "." + DBSettings.DBObjectOwner + ".UXCommReceivable R ");
                         queryString.Append(" INNER JOIN " + DBSettings.AppDBName(dataLibrary.DBInUse) + "." + DBSettings.DBObjectOwner + ".UXPremDepo D ON R.PremDepoKey= D.PremDepoKey ");
-                        queryString.Append(" Where D.PoliKey =" + parameters.Item("PoliKey").Value.ToString() + " and R.DueDate = '" + Convert.ToDateTime(parameters.Item("DueDate").Value).ToString("dd/MMM/yyyy") + "'");
+                        queryString.Append(" Where D.PoliKey = @PoliKey and R.DueDate = '" + Convert.ToDateTime(parameters.Item("DueDate").Value).ToString("dd/MMM/yyyy") + "'");
+                        queryParameters.Add("PoliKey", parameters.Item("PoliKey").Value.ToString());
                     }
                     break;    
                 //Get all the brochure
@@ -541,7 +545,8 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
 					//Only insurer based Products
 					queryString.Append("SELECT 0 AS [Select], CashFlowRuleId AS [LookUpID], CashFlowRuleName AS [LookupDescription] ");
 					queryString.Append("FROM " + DBSettings.SysDBName+"."+DBSettings.DBObjectOwner
-						+ ".SXProdCashFlowMast WHERE ProdId = " + parameters.Item(0).Value);
+						+ ".SXProdCashFlowMast WHERE ProdId = @ProdId");
+					queryParameters.Add("ProdId", parameters.Item(0).Value);
 					break;
 				case MILookUpType.LookupRecoveryCause:
 					queryString.Append("Execute " + DBSettings.AppDBName(dataLibrary.DBInUse)+"."+DBSettings.DBObjectOwner
@@ -568,7 +573,9 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                         queryString.Append(" INNER JOIN " + DBSettings.AppDBName(dataLibrary.DBInUse) + "." + DBSettings.DBObjectOwner + ".UXPolicy P ON P.PoliKey=D.PoliKey");
                         queryString.Append(" LEFT JOIN  " + DBSettings.AppDBName(dataLibrary.DBInUse) + "." + DBSettings.DBObjectOwner + ".UXCommTolerance T ON T.InsuId=P.InsuId");
 
-                        queryString.Append(" WHERE R.CommBillID=" + strCommBillID + " AND P.PoliKey=" + strPoliKey);
+                        queryString.Append(" WHERE R.CommBillID=@CommBillID AND P.PoliKey=@PoliKey");
+                        queryParameters.Add("CommBillID", strCommBillID);
+                        queryParameters.Add("PoliKey", strPoliKey);
                         queryString.Append(" AND R.CommRecoID IS NULL");
 					}
 						
@@ -584,7 +591,8 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                         queryString.Append(" INNER JOIN " + DBSettings.AppDBName(dataLibrary.DBInUse) + "." + DBSettings.DBObjectOwner + ".UXPremDepo D ON D.PremDepoKey=CR.PremDepoKey");
                         queryString.Append(" INNER JOIN " + DBSettings.AppDBName(dataLibrary.DBInUse) + "." + DBSettings.DBObjectOwner + ".UXPolicy P ON P.PoliKey=D.PoliKey");
                         queryString.Append(" LEFT JOIN " + DBSettings.AppDBName(dataLibrary.DBInUse) + "." + DBSettings.DBObjectOwner + ".UXCommTolerance T ON T.InsuId=P.InsuId");
-                        queryString.Append(" WHERE R.ReceivedID =" + strReceivedID);
+                        queryString.Append(" WHERE R.ReceivedID =@ReceivedID");
+                        queryParameters.Add("ReceivedID", strReceivedID);
 					}
 					break;
 
@@ -632,7 +640,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
 			
 			if(dBCommandType == DBCommandType.Text)
 			{
-				dataTable = GetLookUpQueryBased(queryString.ToString());
+				dataTable = GetLookUpQueryBased(queryString.ToString(), queryParameters);
 			}
 			else if( dBCommandType == DBCommandType.StoredProcedure)
 			{
@@ -750,14 +758,33 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
 			}
 		}
 		/// <summary>
+		/// This method adds a query parameter for each value of a comma separated list
+		/// and returns their names for an IN list
+		/// </summary>
+		private string ParameterList(DBParameters queryParameters, string name, string values)
+		{
+			StringBuilder names = new StringBuilder();
+			string[] items = values.Split(',');
+			for(int i=0;i<items.Length;i++)
+			{
+				if(i>0)
+				{
+					names.Append(",");
+				}
+				names.Append("@" + name + i);
+				queryParameters.Add(name + i, items[i].Trim());
+			}
+			return names.ToString();
+		}
+		/// <summary>
 		/// This method retrieves result set for Query based Look Up types
 		/// </summary>
-		private DataTable GetLookUpQueryBased(string queryString)
+		private DataTable GetLookUpQueryBased(string queryString, DBParameters queryParameters)
 		{
 			DataTable dTable =  null;
 			try
 			{
-				dTable = dataLibrary.GetDataTable(queryString);
+				dTable = dataLibrary.GetDataTable(queryString, queryParameters);
 				return dTable;
 			}
 			catch(System.Data.SqlClient.SqlException sqlException)
