@@ -52,14 +52,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
 
             String lookUpName = "";              // sql server specific lookUp Name
             DataTable lookUpTable;              // output table
-            DBCommandType commandType = DBCommandType.Query;                    // default command type
 
-            IDbConnection connection = null;
-            SqlCommand command = null;
-            SqlDataAdapter adapter = null;
-            DBParameters sqlParameters = null;
-            CommonLib cDAL = null;
-            string ParsingMode = "0";
 			
 			
 			 try
@@ -67,7 +60,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
 
 
                 lookUpName = "sp_getLICPlans";
-                commandType = DBCommandType.StoreProc;
                 lookUpTable = dataLibrary.GetDataTable("EXECUTE " + DBSettings.AppDBName("VMGSys") + "." + DBSettings.DBObjectOwner + "." + lookUpName + " " + parameters);
             }
             catch (SqlException)
@@ -102,16 +94,12 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
         internal DataTable LookUpData(MFLookUpType lookUpType, DBParameters parameters)
         {
             String lookUpName = "";              // sql server specific lookUp Name
-            String parameterList = "";              // sql server specific lookUp parameters
             DataTable lookUpTable = null;           // output table
             StringBuilder lookUpFilter = null;		// String builder, used in concatenation logic.
             DBCommandType commandType = DBCommandType.Query;    // default command type
 
             DataView objView = null;
             IDbConnection connection = null;
-            SqlCommand command = null;
-            SqlDataAdapter adapter = null;
-            DBParameters sqlParameters = null;
             CommonLib cDAL = null;
             string ParsingMode = "0";
 
@@ -379,14 +367,13 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
 
                         break;
                     case MFLookUpType.FolioCBUnitsGet:
-                        sqlParameters = parameters;
                         cDAL = new CommonLib(dataLibrary);
                         connection = dataLibrary.GetConnection();
-                        objView = (DataView)sqlParameters.Item("TempFolioTable").Value;
+                        objView = (DataView)parameters.Item("TempFolioTable").Value;
 
                         if (objView != null && objView.Count != 0)
                         {
-                            parameterList = cDAL.CreateTempTable(connection, "TempFolio", objView, "LookUpID");
+                            cDAL.CreateTempTable(connection, "TempFolio", objView, "LookUpID");
                         }
                         else
                         {
@@ -898,7 +885,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                             if (vType == typeof(DataView))
                             {
                                 objView = vBParameter.Value as DataView;
-                                string outputTempTable = cDAL.CreateTempTable(connection, "TempCustomers", objView, "LookUpID");
+                                cDAL.CreateTempTable(connection, "TempCustomers", objView, "LookUpID");
                                 queryString = "";
                                 flgCheck = 1;
                             }

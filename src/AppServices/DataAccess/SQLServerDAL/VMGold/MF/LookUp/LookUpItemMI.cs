@@ -51,7 +51,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
 			string storedProcedureName = "";			
 			StringBuilder queryString = new StringBuilder();			
 			DBParameters queryParameters = new DBParameters();
-			DBCommandType dBCommandType = new DBCommandType();
+			DBCommandType dBCommandType = DBCommandType.Text;
 			switch (lookUpType)
 			{
 				case MILookUpType.CommonLookUp:

@@ -79,15 +79,10 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
 			string sp="";
 			DataView dv = null;
 			IDbConnection dbCon=null;
-			System.Data.SqlClient.SqlCommand dbCommand=null;
-			System.Data.SqlClient.SqlDataAdapter sqlDataAdapt=null;
-			DBParameters dbParams=null;
 			CommonLib objCommon=null;
-            string strResult = "";
 
 			try
 			{
-				DBCommandType dbCmdTYpe;
 				switch (lookUpType)
 				{
 					case MFLookUpType.folio:
@@ -169,13 +164,12 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
 								sp="spRecentDividendPaging";
 		 					break;
                     case MFLookUpType.FolioCBUnits:
-                        dbParams = parameters;
                         objCommon = new CommonLib(dataLibrary);
                         dbCon = dataLibrary.GetConnection();
-                        dv = (DataView)dbParams.Item("tempCustomer").Value;
+                        dv = (DataView)parameters.Item("tempCustomer").Value;
                         if ((dv != null) && (dv.Count != 0))
                         {
-                            strResult = objCommon.CreateTempTable(dbCon, "TempLookup", dv, "LookUpID");
+                            objCommon.CreateTempTable(dbCon, "TempLookup", dv, "LookUpID");
                         }
                         else
                         {
@@ -183,13 +177,11 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                         }
 
                         sp = "spFolioCBUnitsGet";
-                        dbCmdTYpe = DBCommandType.StoredProcedure;
                         parameters.Remove(parameters.Count - 1);
                         sp = "spLookUpFolioLedger";
                         break;
                     case MFLookUpType.IFACount:
                         sp = "spCountForIFAApp";
-                        dbCmdTYpe = DBCommandType.StoredProcedure;
                         break;
 				}
 				dsLookUp = GetLookUpSPBased(sp, parameters);
@@ -213,7 +205,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
 		{
 			DataSet dsLookUp=null;
 			string lookUpParams = "";
-			string temp="";;
 			DataView dv=null;
 			bool testbool=true;
 			CommonLib objCommon=null;
@@ -239,7 +230,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                                 {
                                    if (dv.Count != 0) 
                                    {
-                                        temp = objCommon.CreateTempTable(dbCon, "TempLookup", dv, "LookUpID");
+                                        objCommon.CreateTempTable(dbCon, "TempLookup", dv, "LookUpID");
                                     }
                                 }
                             }
@@ -372,7 +363,6 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
 		{
 			DataSet dsLookUp=null;
 			string lookUpParams = "";
-			string temp="";;
 			DataView dv=null;
 			bool testbool=true;
 			CommonLib objCommon=null;
@@ -402,7 +392,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                                 {
                                     if (dv.Count != 0) 
                                     {
-                                        temp = objCommon.CreateTempTable(dbCon, "TempLookup", dv, "LookUpID");
+                                        objCommon.CreateTempTable(dbCon, "TempLookup", dv, "LookUpID");
                                     }
                                 }
                             }
