@@ -101,7 +101,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
             DataView objView = null;
             IDbConnection connection = null;
             CommonLib cDAL = null;
-            string ParsingMode = "0";
+            string isMobi = "0";
 
             try
             {
@@ -117,12 +117,12 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                                 {
                                     if (vBParameter.Name.ToString() == "IsMobi")
                                     {
-                                        ParsingMode = vBParameter.Value.ToString();
+                                        isMobi = vBParameter.Value.ToString();
                                     }
                                 }
                             }
                         }
-                        if (ParsingMode == "1")
+                        if (isMobi == "1")
                         {
                             string queryString = "if Exists(Select AMCID From " + DBSettings.AppDBName(dataLibrary.DBInUse) + "." + DBSettings.DBObjectOwner + ".DistEmpaAMCs where DistID in (select DistId From " + DBSettings.AppDBName(dataLibrary.DBInUse) + "." + DBSettings.DBObjectOwner + ".UMDistMast)) " +
                           "SELECT AMCID AS LookUpID, AMCShorName AS LookupDescription from " + DBSettings.AppDBName(dataLibrary.DBInUse) + "." + DBSettings.DBObjectOwner + ".UMAMCMast  where AMCID in (Select AMCID From " + DBSettings.AppDBName(dataLibrary.DBInUse) + "." + DBSettings.DBObjectOwner + ". DistEmpaAMCs where DistID in (select DistId From " + DBSettings.AppDBName(dataLibrary.DBInUse) + "." + DBSettings.DBObjectOwner + ".UMDistMast))" +
@@ -836,7 +836,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
         private DataTable GetLookUpSPBased(String storedProcedureName, DBParameters parameters)
         {
             String queryString = "";                // query executed
-            string AppDBName = "";
+            string appDBName = "";
             DataTable lookUpTable = null;
             IDbConnection connection = null;
             CommonLib cDAL = null;
@@ -870,7 +870,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                                 else if (vBParameter.Name == "AppDBName")
                                 {
 
-                                    AppDBName = vBParameter.Value.ToString();
+                                    appDBName = vBParameter.Value.ToString();
                                 }
                                 else
                                 {
@@ -902,7 +902,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                         }
                     }
                 }
-                if (AppDBName == "")
+                if (appDBName == "")
                 {
 
                     lookUpTable = dataLibrary.GetDataTable("EXECUTE " + DBSettings.AppDBName(dataLibrary.DBInUse) + "." + DBSettings.DBObjectOwner + "." + storedProcedureName + " " + queryString);
@@ -916,7 +916,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                         queryString = queryString.Remove(0,1);
                     }
                     connection = dataLibrary.GetConnection();
-                    lookUpTable = dataLibrary.GetDataTable("EXECUTE " + AppDBName + "." + DBSettings.DBObjectOwner + "." + storedProcedureName + " " + queryString);
+                    lookUpTable = dataLibrary.GetDataTable("EXECUTE " + appDBName + "." + DBSettings.DBObjectOwner + "." + storedProcedureName + " " + queryString);
                 }
 
                 return lookUpTable;

@@ -206,7 +206,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
 			DataSet dsLookUp=null;
 			string lookUpParams = "";
 			DataView dv=null;
-			bool testbool=true;
+			bool appendComma=true;
 			CommonLib objCommon=null;
 			IDbConnection dbCon=null;
 			
@@ -234,20 +234,20 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                                     }
                                 }
                             }
-                            testbool=false;
+                            appendComma=false;
                         }
 						else
 						{
 							lookUpParams= lookUpParams + parameter.Value.ToString().Trim();
 						}
 
-						if(testbool)
+						if(appendComma)
 						{
 							lookUpParams = lookUpParams + ",";
 						}
 						else
 						{
-							testbool=true;
+							appendComma=true;
 						}
 					}
 					lookUpParams=lookUpParams.Substring(0, lookUpParams.Length-1);
@@ -364,7 +364,7 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
 			DataSet dsLookUp=null;
 			string lookUpParams = "";
 			DataView dv=null;
-			bool testbool=true;
+			bool appendComma=true;
 			CommonLib objCommon=null;
 			IDbConnection dbCon=null;
 			
@@ -396,20 +396,20 @@ namespace Bralerio.AppServices.DataAccess.SQLServerDAL.VMGold.MF
                                     }
                                 }
                             }
-                            testbool=false;
+                            appendComma=false;
                         }
 						else
 						{
 							lookUpParams= lookUpParams + parameter.Value.ToString().Trim();
 						}
 
-						if(testbool)
+						if(appendComma)
 						{
 							lookUpParams = lookUpParams + ",";
 						}
 						else
 						{
-							testbool=true;
+							appendComma=true;
 						}
 					}
 					lookUpParams=lookUpParams.Substring(0, lookUpParams.Length-1);
